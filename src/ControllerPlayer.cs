@@ -150,7 +150,10 @@ public class ControllerPlayer : MonoBehaviour
             // is 480. A zero field gives an infinite coordinate.
             GUI.Box(new Rect((this.screenW / this.posx1), (this.screenH / this.posy1), (this.screenW / this.widt1), (this.screenH / this.heigh1)), string.Empty);
             GUI.Box(new Rect((this.screenW / this.posx11), (this.screenH / this.posy11), (this.screenW / this.widt11), (this.screenH / this.heigh11)), string.Empty);
-            GUI.Button(new Rect((this.screenW / this.posx6), (this.screenH / this.posy6), (this.screenW / this.widt6), (this.screenH / this.heigh6)), this.DeadTexture);
+            if (GUI.Button(new Rect((this.screenW / this.posx6), (this.screenH / this.posy6), (this.screenW / this.widt6), (this.screenH / this.heigh6)), this.DeadTexture))
+            {
+                this.Stage = 1;
+            }
             GUI.Label(new Rect((this.screenW / this.posx7), (this.screenH / this.posy7), (this.screenW / this.widt7), (this.screenH / this.heigh7)), (string.Empty + this.CountKillCyborg));
             GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9), (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Стадия 1");
             // The 75 and 250 offsets are in pixels and do not scale with the screen.
@@ -174,7 +177,7 @@ public class ControllerPlayer : MonoBehaviour
                 }
             }
 
-            // Stage starts at 0, so the Play button appears only once Stage is set to 1.
+            // Stage starts at 0, so the Play button appears only once the stage card sets Stage to 1.
             if (this.Stage == 1)
             {
                 if (GUI.Button(new Rect((this.screenW / this.posx0), (this.screenH / this.posy0), (this.screenW / this.widt0), (this.screenH / this.heigh0)), this.PlayTexture))

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Status : MonoBehaviour
+{
+    public int health = 100;
+
+    public void ApplyDamage(int damage, Vector3 velosity, int suffix)
+    {
+        if (this.health <= 0)
+        {
+            return;
+        }
+        this.health -= damage;
+        if (this.health <= 0)
+        {
+            ControllerPlayer controller = UnityEngine.Object.FindObjectOfType<ControllerPlayer>();
+            controller.CountKillCyborg++;
+            controller.SaveGame();
+            // suffix picks the death variant: 0 or 1 from a body hit, 2 from a head hit.
+            Debug.Log("Cyborg killed, force " + velosity + ", variant " + suffix);
+            UnityEngine.Object.Destroy(base.gameObject);
+        }
+    }
+}

@@ -5,7 +5,7 @@ using GoogleMobileAds.Api;
 /// <summary>
 /// Start, Update and OnGUI also run in the editor, so the ad requests in Start are made there too.
 /// </summary>
-[ExecuteInEditMode()]
+[ExecuteInEditMode]
 public class ControllerPlayer : MonoBehaviour
 {
     private float screenW;
@@ -87,13 +87,13 @@ public class ControllerPlayer : MonoBehaviour
         ad = new InterstitialAd("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX");
         AdRequest adRequest = new AdRequest.Builder().Build();
         this.ad.LoadAd(adRequest);
-        this.ad.OnAdLoaded += new EventHandler<EventArgs>(this.OnAdLoaded);
+        this.ad.OnAdLoaded += this.OnAdLoaded;
 
         this.menu = true;
         // Screen size is read once here, so the layout does not follow later resolution or
         // orientation changes.
-        this.screenW = ((float)(Screen.width));
-        this.screenH = ((float)(Screen.height));
+        this.screenW = Screen.width;
+        this.screenH = Screen.height;
 
         // Without a saved key, the count keeps its inspector value.
         if (PlayerPrefs.HasKey("kill"))

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Delay : MonoBehaviour
@@ -16,7 +15,7 @@ public class Delay : MonoBehaviour
         // Destroys on the first frame at least 0.3 s after Start.
         if (this.timer <= 0f)
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(this.gameObject);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class Hit_Body : AS_BulletHiter
@@ -8,7 +7,7 @@ public class Hit_Body : AS_BulletHiter
         if (RootObject.GetComponent<Status>())
         {
             // Integer Range excludes the maximum, so the last argument is 0 or 1.
-            RootObject.GetComponent<Status>().ApplyDamage(bullet.Damage, (bullet.transform.forward * bullet.HitForce), UnityEngine.Random.Range(0, 2));
+            RootObject.GetComponent<Status>().ApplyDamage(bullet.Damage, bullet.transform.forward * bullet.HitForce, Random.Range(0, 2));
         }
         base.OnHit(hit, bullet);
     }

@@ -13,12 +13,12 @@ public class Status : MonoBehaviour
         this.health -= damage;
         if (this.health <= 0)
         {
-            ControllerPlayer controller = UnityEngine.Object.FindObjectOfType<ControllerPlayer>();
+            ControllerPlayer controller = FindObjectOfType<ControllerPlayer>();
             controller.CountKillCyborg++;
             controller.SaveGame();
             // suffix picks the death variant: 0 or 1 from a body hit, 2 from a head hit.
             Debug.Log("Cyborg killed, force " + velosity + ", variant " + suffix);
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(this.gameObject);
         }
     }
 }

@@ -11,8 +11,8 @@ public class ControllerPlayer : MonoBehaviour
     private float screenW;
     private float screenH;
     private InterstitialAd ad;
-    private bool GoogleAdMob = false;
-    private int BannerControllerShow = 0;
+    private bool bannerShown = false;
+    private int clickCount = 0;
     public bool menu;
     public GameObject MenuCam;
     public GameObject Player;
@@ -79,7 +79,7 @@ public class ControllerPlayer : MonoBehaviour
     /// Appended after the kill count, e.g. 42 kills shows "42 / 10000"; keep it matching the 10000
     /// unlock check in OnGUI.
     /// </summary>
-    private string stageOneComplite = " / 10000";
+    private string stageOneComplete = " / 10000";
 
     private void Start()
     {
@@ -123,19 +123,19 @@ public class ControllerPlayer : MonoBehaviour
 
         if(Input.GetKeyDown(KeyCode.Mouse0))
         {
-            BannerControllerShow++;
+            clickCount++;
         }
 
-        // GoogleAdMob stays true after the first banner, so only one banner is ever created, after
+        // bannerShown stays true after the first banner, so only one banner is ever created, after
         // the fifth left click.
-        if (GoogleAdMob == false)
+        if (bannerShown == false)
         {
-            if(BannerControllerShow >= 5)
+            if(clickCount >= 5)
             {
                 BannerView banner = new BannerView("ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY", AdSize.Banner, AdPosition.Top);
                 AdRequest mybanner = new AdRequest.Builder().Build();
                 banner.LoadAd(mybanner);
-                GoogleAdMob = true;
+                bannerShown = true;
             }
         }
     }
@@ -159,7 +159,7 @@ public class ControllerPlayer : MonoBehaviour
             // The 75 and 250 offsets are in pixels and do not scale with the screen.
             GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9) + 75, (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Убейте 10000 киборгов, чтобы разблокировать следующий уровень.");
 
-            GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9) + 250, (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Убийств: " + CountKillCyborg + stageOneComplite);
+            GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9) + 250, (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Убийств: " + CountKillCyborg + stageOneComplete);
             GUI.Label(new Rect((this.screenW / this.posx10), (this.screenH / this.posy10), (this.screenW / this.widt10), (this.screenH / this.heigh10)), "Выбор стадии");
 
             if (CountKillCyborg < 10000)

@@ -4,7 +4,7 @@ public class Status : MonoBehaviour
 {
     public int health = 100;
 
-    public void ApplyDamage(int damage, Vector3 velosity, int suffix)
+    public void ApplyDamage(int damage, Vector3 force, int variant)
     {
         if (this.health <= 0)
         {
@@ -16,8 +16,8 @@ public class Status : MonoBehaviour
             ControllerPlayer controller = FindObjectOfType<ControllerPlayer>();
             controller.CountKillCyborg++;
             controller.SaveGame();
-            // suffix picks the death variant: 0 or 1 from a body hit, 2 from a head hit.
-            Debug.Log("Cyborg killed, force " + velosity + ", variant " + suffix);
+            // 0 or 1 from a body hit, 2 from a head hit.
+            Debug.Log("Cyborg killed, force " + force + ", variant " + variant);
             Destroy(this.gameObject);
         }
     }

@@ -154,7 +154,7 @@ public class ControllerPlayer : MonoBehaviour
             {
                 this.Stage = 1;
             }
-            GUI.Label(new Rect((this.screenW / this.posx7), (this.screenH / this.posy7), (this.screenW / this.widt7), (this.screenH / this.heigh7)), (string.Empty + this.CountKillCyborg));
+            GUI.Label(new Rect((this.screenW / this.posx7), (this.screenH / this.posy7), (this.screenW / this.widt7), (this.screenH / this.heigh7)), this.CountKillCyborg.ToString());
             GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9), (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Стадия 1");
             // The 75 and 250 offsets are in pixels and do not scale with the screen.
             GUI.Label(new Rect((this.screenW / this.posx9), (this.screenH / this.posy9) + 75, (this.screenW / this.widt9), (this.screenH / this.heigh9)), "Убейте 10000 киборгов, чтобы разблокировать следующий уровень.");
@@ -207,7 +207,7 @@ public class ControllerPlayer : MonoBehaviour
 
             }
             GUI.DrawTexture(new Rect((this.screenW / this.posx3), (this.screenH / this.posy3), (this.screenW / this.widt3), (this.screenH / this.heigh3)), this.DeadTexture);
-            GUI.Label(new Rect((this.screenW / this.posx4), (this.screenH / this.posy4), (this.screenW / this.widt4), (this.screenH / this.heigh4)), (string.Empty + this.CountKillCyborg));
+            GUI.Label(new Rect((this.screenW / this.posx4), (this.screenH / this.posy4), (this.screenW / this.widt4), (this.screenH / this.heigh4)), this.CountKillCyborg.ToString());
         }
 
     }
